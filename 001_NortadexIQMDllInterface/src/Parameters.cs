@@ -6,6 +6,21 @@ namespace Nortadex.IQM.DllInterface
 	public class Parameters
 	{
 		/// <summary>
+		/// Bit numbers of the sensor error word (the sensor event numbers) and of the output
+		/// status word (the output event numbers).
+		/// </summary>
+		public enum ErrorType
+		{
+			DISABLED = SensorError.Disable,
+			FREQUENCY = SensorError.Fail,
+			QUALITY = SensorError.Quality,
+			STAB_SINGLE = SensorError.StabilityOne,
+			STAB_SUM = SensorError.StabilitySum,
+			CONTROL = OutputStatus.SQM_OUT_CTRLERR,
+			READINGS = OutputStatus.SQM_OUT_SENSERR
+		}
+
+		/// <summary>
 		/// Sensor and output indexes are 1-based (sensors 1 to 24, outputs 1 to 18), so slot 0 of
 		/// each array stays at its default value.
 		/// </summary>

@@ -109,6 +109,18 @@ namespace Nortadex.IQM.DllInterface
     /// </summary>
     public class Errors
     {
+        /// <summary>
+        /// Codes that Readings reports, valued from ErrorsNums so they agree with the other
+        /// wrappers.
+        /// </summary>
+        public enum ErrorReference
+        {
+            DLL_LOAD_ERROR = ErrorsNums.DllError,
+            INVALID_SENSOR_NUM = ErrorsNums.SensorNum,
+            INVALID_OUTPUT_NUM = ErrorsNums.OutputNum,
+            Readings_ZERO_THICKNESS_UNKNOWN_ERROR_ERROR = ErrorsNums.Unknown
+        }
+
         public event EventHandler<SQMErrorEventArgs> SQMErrorEvent;
         public event EventHandler<SQMOutputEventArgs> SQMOutputEvent;
         public event EventHandler<SQMSensorEventArgs> SQMSensorEvent;
