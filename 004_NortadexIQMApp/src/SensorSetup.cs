@@ -6,6 +6,7 @@
  */
 using System;
 using System.Windows.Forms;
+using Sqm = Nortadex.IQM.DllInterface.DllInterface;
 
 namespace Nortadex.IQM.App {
     public partial class SensorSetup : Form {

@@ -8,6 +8,7 @@
 using System;
 using System.Linq;
 using System.Windows.Forms;
+using Sqm = Nortadex.IQM.DllInterface.DllInterface;
 
 namespace Nortadex.IQM.App
 {
