@@ -59,12 +59,13 @@ namespace Nortadex.Utilities.File
         public Boolean SetFileAccessRights(String file, FileSystemRights rights, AccessControlType access)
         {
             Boolean rc = true;
-            FileSecurity fs = System.IO.File.GetAccessControl(file);
-            // Both explicit and inherited rules are listed, resolved to account names.
-            AuthorizationRuleCollection rules = fs.GetAccessRules(true,true, typeof(NTAccount));
 
             try
             {
+                FileSecurity fs = System.IO.File.GetAccessControl(file);
+                // Both explicit and inherited rules are listed, resolved to account names.
+                AuthorizationRuleCollection rules = fs.GetAccessRules(true,true, typeof(NTAccount));
+
                 foreach (FileSystemAccessRule rule in rules)
                 {
                     String strUser = rule.IdentityReference.Value;
@@ -86,6 +87,11 @@ namespace Nortadex.Utilities.File
                 }
             }
             catch (UnauthorizedAccessException)
+            {
+                rc = false;
+            }
+            // A platform without file ACLs, such as Mono, is treated like a denied access.
+            catch (PlatformNotSupportedException)
             {
                 rc = false;
             }
