@@ -1,0 +1,134 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Nortadex.IQM.DllInterface;
+using Xunit;
+using Sqm = Nortadex.IQM.DllInterface.DllInterface;
+
+namespace Nortadex.IQM.Tests
+{
+    public class ReadingsTests : DeviceTest
+    {
+        private readonly List<SQMSensorEventArgs> sensorEvents = new List<SQMSensorEventArgs>();
+        private readonly List<SQMOutputEventArgs> outputEvents = new List<SQMOutputEventArgs>();
+
+        public ReadingsTests()
+        {
+            sqm.Err.SQMSensorEvent += (s, e) => sensorEvents.Add(e);
+            sqm.Err.SQMOutputEvent += (s, e) => outputEvents.Add(e);
+        }
+
+        [Fact]
+        public void TimedReadingsGiveRatesFromPowerAndToolingAndOutputAverages()
+        {
+            StartMeasuring();
+            sqm.Mtrl.SendMaterial(2, 1, 1, 50);
+            sqm.Rd.SetSensorLoop(2, 1);
+            sqm.Cl.SendPower(1, 20);
+            ReadEventArgs reading = FirstTimedReading();
+            Assert.Equal(20, reading.SensorReadings[0].rate, 6);
+            Assert.Equal(10, reading.SensorReadings[1].rate, 6);
+            Assert.Equal(0, reading.SensorReadings[2].rate);
+            Assert.Equal(15, reading.OutputReadings[0].rate, 6);
+            Assert.Equal(20, reading.OutputReadings[0].power, 6);
+        }
+
+        [Fact]
+        public void AnalogReadingsGiveTheWrittenInputWhileMeasuring()
+        {
+            double[] analog = new double[4];
+            Assert.Equal(0, sqm.Rd.GetAnalog(ref analog));
+            Sqm.SqmWriteADC0(1, 2.5, 10);
+            sqm.Om.SendStartMeas();
+            Assert.Equal(1, sqm.Rd.GetAnalog(ref analog));
+            Assert.Equal(2.5, analog[0]);
+        }
+
+        [Fact]
+        public void CrystalBelowMinimumFrequencyFailsAfterThreeReadingsAndRecoversAfterThree()
+        {
+            StartMeasuring();
+            // The minimum is 1 Hz below the initial frequency, so any thickness fails the crystal.
+            sqm.Om.SendInit(6e6, 6e6 - 1, 6e6, 0.1);
+            sqm.Cl.SendPower(1, 50);
+            NextReading();
+            NextReading();
+            Assert.Empty(sensorEvents);
+            NextReading();
+            Assert.Equal("Sensor 1 Crystal Failure.", sensorEvents.Single().Text);
+            Assert.Equal(SensorError.Fail, sensorEvents.Single().Event);
+
+            sqm.Cl.SendPower(1, 0);
+            Assert.Equal(0, sqm.Rd.ZeroSensor(1));
+            NextReading();
+            NextReading();
+            NextReading();
+            Assert.Equal(SensorError.OK, sensorEvents.Last().Event);
+        }
+
+        [Fact]
+        public void ZeroSensorSetsItsThicknessBackToZero()
+        {
+            StartMeasuring();
+            sqm.Cl.SendPower(1, 50);
+            NextReading();
+            sqm.Cl.SendPower(1, 0);
+            Assert.Equal(0, sqm.Rd.ZeroSensor(1));
+            Assert.Equal(0, FirstTimedReading().SensorReadings[0].thickness);
+        }
+
+        [Fact]
+        public void RateFarFromSetpointFailsQualityThenControl()
+        {
+            StartMeasuring();
+            // Tooling 50 % reads half the set-point rate: a deviation of -50 %.
+            sqm.Mtrl.SendTooling(1, 50);
+            sqm.Cl.SendLoop(10, 50, 1, 0, 1);
+            sqm.Prms.SensorQuality[1] = 5;
+            sqm.Prms.SensorQualityLimit[1] = 1;
+            sqm.Prms.ControlError[1] = 1;
+            sqm.Prms.ControlErrorLimit[1] = 1;
+            // The quality window averages 16 deviations: -50 / 16 is within 5 %, -100 / 16 is not.
+            NextReading();
+            Assert.Empty(sensorEvents);
+            NextReading();
+            Assert.Equal(SensorError.Quality, sensorEvents.Single().Event);
+            DateTime until = DateTime.Now.AddSeconds(5);
+            while (outputEvents.Count == 0 && DateTime.Now < until)
+            {
+                NextReading();
+            }
+            Assert.Equal((int)Parameters.ErrorType.CONTROL, outputEvents.Single().Event);
+            Assert.Equal("Control error on Output 1!", outputEvents.Single().Text);
+        }
+
+        [Fact]
+        public void FrequencyStepUpFailsSingleStability()
+        {
+            StartMeasuring();
+            sqm.Cl.SendPower(1, 50);
+            sqm.Prms.SensorStabilitySingle[1] = 1;
+            NextReading();
+            NextReading();
+            Assert.Empty(sensorEvents);
+            // Zeroing the thickness makes the frequency step back up by about 4 Hz.
+            sqm.Rd.ZeroSensor(1);
+            NextReading();
+            Assert.Equal(SensorError.StabilityOne, sensorEvents.Single().Event);
+        }
+
+        [Fact]
+        public void DisablingTheLastSensorOfAnOutputFailsItsReadings()
+        {
+            sqm.Rd.SetSensorLoop(1, 1);
+            sqm.Rd.SetSensorName(1, "Left");
+            sqm.Rd.SetSensorEnabled(1, false);
+            Assert.False(sqm.Rd.GetSensorEnabled(1));
+            Assert.Equal("Left Sensor Disabled.", sensorEvents.Single().Text);
+            Assert.Equal("All crystals failed on Output 1!", outputEvents.Single().Text);
+            sqm.Rd.SetSensorEnabled(1, true);
+            Assert.True(sqm.Rd.GetSensorEnabled(1));
+            Assert.Equal(SensorError.OK, sensorEvents.Last().Event);
+        }
+    }
+}
