@@ -304,10 +304,10 @@ namespace Nortadex.IQM.DllInterface
             sensorReading[] tempSumArray = new sensorReading[18];
             int[] counter = new int[18];
 
-            // The newest driver reading goes into the current ring slot before averaging. The
+            // The newest driver reading is copied into the current ring slot before averaging. The
             // loops below read slots 1..filterTemp, which holds the current slot.
-            rdgFilter[rdgNum] = rdgFilterTmp;
-            pwrFilter[rdgNum] = pwrFilterTmp;
+            Array.Copy(rdgFilterTmp, rdgFilter[rdgNum], rdgFilterTmp.Length);
+            Array.Copy(pwrFilterTmp, pwrFilter[rdgNum], pwrFilterTmp.Length);
 
             double tmp;
             for (int i = 1; i < 24 + 1; i++)
