@@ -449,7 +449,7 @@ namespace Nortadex.IQM.DllInterface
             //keep in mind that we have to check the mapping of the
             //previous call to Sif142MapSensors and see if it still returns
             //the same values.  
-            for (int i = 1; i <= 4; i++)
+            for (int i = 0; i < 4; i++)
             {
                 if (GetAnalogLoop(i) >= 0)
                 {
