@@ -571,7 +571,7 @@ namespace Nortadex.IQM.DllInterface
         {
             for (int i = 1; i <= 24; i++)
             {
-                if (util.NumSensorValid(i, prms.NumCards))
+                if (util.NumSensorValid(i))
                 {
                     this.ZeroSensor(i);
                 }
@@ -579,7 +579,7 @@ namespace Nortadex.IQM.DllInterface
 
             for (int i = 1; i <= 18; i++)
             {
-                if (util.NumOutputValid(i, prms.NumCards, prms.Revision[7]))
+                if (util.NumOutputValid(i) || util.NumOutputValid(i, prms.NumCards, prms.Revision[7]))
                 {
                     this.ZeroThickness( i);
                 }
