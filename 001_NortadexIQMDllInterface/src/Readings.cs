@@ -548,7 +548,7 @@ namespace Nortadex.IQM.DllInterface
                 if (lAnalogLoop[i] >= 0)
                 {
                     //test against other map outputs
-                    for (int j = (i + 1); j < 4; j++)
+                    for (int j = (i + 1); j <= 4; j++)
                     {
                         if (lAnalogLoop[i] == lAnalogLoop[j])
                         {
