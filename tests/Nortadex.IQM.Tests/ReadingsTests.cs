@@ -34,6 +34,60 @@ namespace Nortadex.IQM.Tests
         }
 
         [Fact]
+        public void FilteredRateIsTheMeanOfTheReadingsInTheFilter()
+        {
+            StartMeasuring();
+            sqm.Rd.SetFilterSize(4);
+            foreach (double power in new[] { 10.0, 20, 30, 40 })
+            {
+                sqm.Cl.SendPower(1, power);
+                NextReading();
+            }
+            // The fifth reading, 10 again, takes the place of the first.
+            sqm.Cl.SendPower(1, 10);
+            ReadEventArgs reading = FirstTimedReading();
+            Assert.Equal(25, reading.SensorReadings[0].rate, 6);
+            Assert.Equal(25, reading.OutputReadings[0].power, 6);
+        }
+
+        [Fact]
+        public void MappingAValidSensorRaisesNoError()
+        {
+            List<SQMErrorEventArgs> errors = new List<SQMErrorEventArgs>();
+            sqm.Err.SQMErrorEvent += (s, e) => errors.Add(e);
+            sqm.Rd.SetSensorLoop(2, 3);
+            Assert.Empty(errors);
+            Assert.Equal(3, sqm.Rd.GetSensorLoop(2));
+            sqm.Rd.SetSensorLoop(2, 19);
+            Assert.Equal((int)Errors.ErrorReference.INVALID_OUTPUT_NUM, errors.Single().ErrorNum);
+        }
+
+        [Fact]
+        public void AnalogMapFindsAClashWithChannelFour()
+        {
+            Assert.Equal(0, sqm.Rd.SendMapAnalog(new[] { -1, 1, 2, -1, 3 }));
+            Assert.Equal(1, sqm.Rd.SendMapAnalog(new[] { -1, -1, 2, -1, 2 }));
+        }
+
+        [Fact]
+        public void ZeroAllZerosEveryValidSensor()
+        {
+            // Sensor 3, the last of the card, on output 3, the last output.
+            StartMeasuring();
+            sqm.Cl.SendMaxPower(3, 100);
+            sqm.Rd.SetSensorLoop(3, 3);
+            sqm.Cl.SendPower(1, 50);
+            sqm.Cl.SendPower(3, 50);
+            NextReading();
+            sqm.Cl.SendPower(1, 0);
+            sqm.Cl.SendPower(3, 0);
+            sqm.Rd.ZeroAll();
+            ReadEventArgs reading = FirstTimedReading();
+            Assert.Equal(0, reading.SensorReadings[0].thickness);
+            Assert.Equal(0, reading.SensorReadings[2].thickness);
+        }
+
+        [Fact]
         public void AnalogReadingsGiveTheWrittenInputWhileMeasuring()
         {
             double[] analog = new double[4];
