@@ -104,20 +104,24 @@ namespace Nortadex.IQM.Tests
                 Find<NumericUpDown>(setup, "numInitFreq").Value = 5.5m;
                 Find<NumericUpDown>(setup, "numMinFreq").Value = 4.5m;
                 Find<ComboBox>(setup, "cbPeriod").SelectedItem = "0.50";
+                Find<ComboBox>(setup, "cbSimType").SelectedItem = "SQM-242";
                 Find<Button>(setup, "btnOK").PerformClick();
             });
             Assert.Equal(5.9e6, main.sqm.Prms.XFreqMax, 0);
+            Assert.Equal(4, Find<DataGridView>(main, "dgSensors").Rows.Count);
             Assert.Equal(5.5e6, main.sqm.Prms.XFreqInit, 0);
             Assert.Equal(0.5, main.sqm.Prms.Period);
             DB saved = new DB(dbFile, 0);
             Assert.Equal(4.5e6f, saved.MinFreq);
             Assert.Equal(0.5f, saved.Period);
+            Assert.Equal("SQM-242", saved.SimType);
         }
 
         [Fact]
         public void SetupSpinnersKeepMinBelowInitBelowMax()
         {
             decimal max = 0, init = 0, min = 0;
+            string card = null;
             Start();
             OpenDialog("btnSetup", setup =>
             {
@@ -131,11 +135,13 @@ namespace Nortadex.IQM.Tests
                 max = maxFreq.Value;
                 init = initFreq.Value;
                 min = minFreq.Value;
+                card = Find<TextBox>(setup, "txtCard1").Text;
                 Find<Button>(setup, "btnCancel").PerformClick();
             });
             Assert.Equal(5.3m, max);
             Assert.Equal(4.95m, init);
             Assert.True(min < init, min + " < " + init);
+            Assert.Equal("Bus 1,  Device 9,  Function 0", card);
         }
 
         [Fact]
@@ -161,8 +167,12 @@ namespace Nortadex.IQM.Tests
         }
 
         [Fact]
-        public void StartShowsReadingsInTheGrids()
+        public void StartShowsReadingsInTheGridsWithMassWhenAsked()
         {
+            DB db = new DB(dbFile, 0);
+            db.Units = "Mass";
+            db.SetDensity(3, 2f);
+            db.Save();
             Start();
             CheckBox start = Find<CheckBox>(main, "chkStartStop");
             start.Checked = true;
@@ -171,7 +181,11 @@ namespace Nortadex.IQM.Tests
             PumpUntil(() => sensors.Rows[2].Cells["Thickness"].Value != null);
             // Output 1 runs at its set-point of 10 Å/s: power 10 %, and 10 Å/s at tooling 100 %.
             Assert.Equal(10, (double)sensors.Rows[2].Cells["Rate"].Value, 6);
-            Assert.Equal(10, (double)Find<DataGridView>(main, "dgOutputs").Rows[0].Cells["Power"].Value, 6);
+            DataGridViewRow output = Find<DataGridView>(main, "dgOutputs").Rows[0];
+            Assert.Equal(10, (double)output.Cells["Power"].Value, 6);
+            // Mass in µg/cm² is the thickness in kÅ (output 1 averages equal sensors) × density × 10.
+            Assert.Equal("Mass (µg/cm²)", sensors.Columns["Thickness"].HeaderText);
+            Assert.Equal((double)output.Cells["OutputThickness"].Value * 20, (double)sensors.Rows[2].Cells["Thickness"].Value, 9);
         }
 
         [Fact]
