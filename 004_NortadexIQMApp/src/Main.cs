@@ -118,7 +118,7 @@ namespace Nortadex.IQM.App
 				dgSensors.Rows[i].Cells["Frequency"].Value = sensors[i].frequency;
 				line += "," + sensors[i].rate + "," + sensors[i].thickness;
 			}
-			if (dgOutputs.Visible)
+			if (db.ControlEnabled)
 			{
 				for (int o = 0; o < dgOutputs.Rows.Count; o++)
 				{
@@ -172,7 +172,7 @@ namespace Nortadex.IQM.App
 				{
 					header += ",Sensor " + i + " Rate,Sensor " + i + " Thickness";
 				}
-				for (int o = 1; dgOutputs.Visible && o <= dgOutputs.Rows.Count; o++)
+				for (int o = 1; o <= dgOutputs.Rows.Count && db.ControlEnabled; o++)
 				{
 					string name = sqm.Prms.GetOutputName(o);
 					header += "," + name + " Rate," + name + " Thickness," + name + " Power";

@@ -189,21 +189,21 @@ namespace Nortadex.IQM.Tests
         }
 
         [Fact]
-        public void StartLogAppendsEachReadingToTheCsvFile()
+        public void LogRestoredAtStartAppendsEachReadingToTheCsvFile()
         {
             string log = Path.Combine(dir, "log.csv");
             DB db = new DB(dbFile, 0);
             db.LogFile = log;
+            db.LogEnabled = true;
             db.Save();
             Start();
-            Find<CheckBox>(main, "chkStartLog").Checked = true;
+            Assert.Equal("Stop Log", Find<CheckBox>(main, "chkStartLog").Text);
             Find<CheckBox>(main, "chkStartStop").Checked = true;
             PumpUntil(() => File.ReadAllLines(log).Length >= 3);
             string[] lines = File.ReadAllLines(log);
             Assert.StartsWith("Time,Sensor 1 Rate,Sensor 1 Thickness,Sensor 2 Rate", lines[0]);
             Assert.Equal(lines[0].Split(',').Length, lines[2].Split(',').Length);
             Assert.Equal(10, double.Parse(lines[2].Split(',')[1]), 6);
-            Assert.True(main.db.LogEnabled);
         }
 
         [Fact]
