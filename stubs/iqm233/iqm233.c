@@ -76,7 +76,7 @@ static int reading(double *sensors, double *pwr)
         sensors[s] = rate;
         sensors[SENSORS + s] = dev.thickness[s];
         sensors[2 * SENSORS + s] = frequency(s);
-        sensors[3 * SENSORS + s] = frequency(s) * dev.period;
+        sensors[3 * SENSORS + s] = sensors[2 * SENSORS + s] * dev.period;
     }
     return due;
 }
