@@ -407,8 +407,8 @@ namespace Nortadex.IQM.DllInterface
             {
                 ret = Readings.Sif142GetAnReadings(analogFilterTmp, pwrFilterTmp);
 
-                analogFilter[rdgNum] = analogFilterTmp;
-                pwrFilter[rdgNum] = pwrFilterTmp;
+                Array.Copy(analogFilterTmp, analogFilter[rdgNum], analogFilterTmp.Length);
+                Array.Copy(pwrFilterTmp, pwrFilter[rdgNum], pwrFilterTmp.Length);
             }
             catch (DllNotFoundException)
             {
@@ -425,8 +425,7 @@ namespace Nortadex.IQM.DllInterface
                     tmp = 0;
                     for (int i = 1; i <= filterTemp; i++)
                     {
-                        analogFilterTmp = analogFilter[i];
-                        tmp += analogFilterTmp[j];
+                        tmp += analogFilter[i][j];
                     }
                     analogArray[j] = tmp / filterTemp;
                 }

@@ -92,10 +92,19 @@ namespace Nortadex.IQM.Tests
         {
             double[] analog = new double[4];
             Assert.Equal(0, sqm.Rd.GetAnalog(ref analog));
-            Sqm.SqmWriteADC0(1, 2.5, 10);
-            sqm.Om.SendStartMeas();
-            Assert.Equal(1, sqm.Rd.GetAnalog(ref analog));
-            Assert.Equal(2.5, analog[0]);
+            StartMeasuring();
+            sqm.Rd.SetFilterSize(3);
+            List<double> means = new List<double>();
+            for (int volts = 1; volts <= 5; volts++)
+            {
+                Sqm.SqmWriteADC0(1, volts, 10);
+                NextReading();
+                Assert.Equal(1, sqm.Rd.GetAnalog(ref analog));
+                means.Add(analog[0]);
+            }
+            // Slot 1 is still empty for the first mean; from the third reading on, each reading
+            // takes the oldest slot.
+            Assert.Equal(new[] { 0.5, 1, 2, 3, 4 }, means);
         }
 
         [Fact]
