@@ -229,7 +229,7 @@ namespace Nortadex.IQM.DllInterface
                 prms.SensorFailLimit[i] = 3;
             }
 
-            for (int i = 0; i < 4; i++)
+            for (int i = 1; i <= 4; i++)
             {
                 analogLoop[i] = -1;
             }
@@ -448,7 +448,7 @@ namespace Nortadex.IQM.DllInterface
             //keep in mind that we have to check the mapping of the
             //previous call to Sif142MapSensors and see if it still returns
             //the same values.  
-            for (int i = 0; i < 4; i++)
+            for (int i = 1; i <= 4; i++)
             {
                 if (GetAnalogLoop(i) >= 0)
                 {
@@ -533,9 +533,10 @@ namespace Nortadex.IQM.DllInterface
         }
 
         /// <summary>
-        /// Checks only, and does not contact the driver. It returns 1 if two analog channels in
-        /// lAnalogLoop name the same output, otherwise 0. Negative entries are unassigned and never
-        /// clash.
+        /// Returns 1 if two analog channels 1..4 in lAnalogLoop name the same output, and then sends
+        /// nothing. Negative entries are unassigned and never clash. Otherwise it sends the map, in
+        /// which index is the channel minus 1 and the value is the output minus 1, and keeps it in
+        /// analogLoop only when the driver accepts it by returning 0.
         /// </summary>
         public int SendMapAnalog(int[] lAnalogLoop)
         {
@@ -558,6 +559,34 @@ namespace Nortadex.IQM.DllInterface
                 }
             }
 
+            if (ret == 0)
+            {
+                int[] mapAn = new int[25];
+                for (int i = 1; i <= 4; i++)
+                {
+                    mapAn[i - 1] = lAnalogLoop[i] - 1;
+                }
+
+                try
+                {
+                    if (Readings.Sif142MapAnSensors(mapAn) == 0)
+                    {
+                        for (int i = 1; i <= 4; i++)
+                        {
+                            analogLoop[i] = lAnalogLoop[i];
+                        }
+                    }
+                    else
+                    {
+                        err.OnSQMError(new SQMErrorEventArgs((int)ret, UnreslovedAnMapSensorErrorString));
+                    }
+                }
+                catch (DllNotFoundException)
+                {
+                    ret = (int)Errors.ErrorReference.DLL_LOAD_ERROR;
+                    err.OnSQMError(new SQMErrorEventArgs((int)ret, "DLL Error."));
+                }
+            }
 
             return ret;
         }
@@ -938,7 +967,7 @@ namespace Nortadex.IQM.DllInterface
                 {
                     if (analogLoop[i] == output)
                     {
-                        outLoop[i] = sensorLoop[i];
+                        outLoop[i] = -1;
                     }
                     else
                     {
@@ -960,7 +989,7 @@ namespace Nortadex.IQM.DllInterface
         public int GetAnalogLoop(int analog)
         {
             int ret;
-            if (analog >= 0 && analog < 4)
+            if (analog >= 1 && analog <= 4)
             {
                 ret = analogLoop[analog];
             }

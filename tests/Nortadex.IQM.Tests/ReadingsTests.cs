@@ -65,8 +65,19 @@ namespace Nortadex.IQM.Tests
         [Fact]
         public void AnalogMapFindsAClashWithChannelFour()
         {
+            int[] AnalogLoops() => Enumerable.Range(1, 4).Select(sqm.Rd.GetAnalogLoop).ToArray();
+            sqm.Rd.SetSensorLoop(1, 1);
+            sqm.Rd.SetAnalogLoop(1, 3);
+            Assert.Equal(new[] { 3, -1, -1, -1 }, AnalogLoops());
+            // Output 3 moves to channel 2, and channel 1 is freed, whatever sensor 1's loop.
+            sqm.Rd.SetAnalogLoop(2, 3);
+            Assert.Equal(new[] { -1, 3, -1, -1 }, AnalogLoops());
+            // A sensor put on output 3 takes it from the analog channel.
+            sqm.Rd.SetSensorLoop(1, 3);
+            Assert.Equal(new[] { -1, -1, -1, -1 }, AnalogLoops());
             Assert.Equal(0, sqm.Rd.SendMapAnalog(new[] { -1, 1, 2, -1, 3 }));
             Assert.Equal(1, sqm.Rd.SendMapAnalog(new[] { -1, -1, 2, -1, 2 }));
+            Assert.Equal(new[] { 1, 2, -1, 3 }, AnalogLoops());
         }
 
         [Fact]
