@@ -113,6 +113,20 @@ namespace Nortadex.Utilities.File
         {
             Boolean rc = true;
 
+            try
+            {
+                // Normal clears every other attribute, read-only among them.
+                System.IO.File.SetAttributes(file, FileAttributes.Normal);
+            }
+            catch (IOException)
+            {
+                rc = false;
+            }
+            catch (UnauthorizedAccessException)
+            {
+                rc = false;
+            }
+
             return rc;
         }
 	}

@@ -89,5 +89,14 @@ namespace Nortadex.IQM.Tests
         {
             Assert.False(new FileUtilities().SetFileAccessRights(file, FileSystemRights.FullControl, AccessControlType.Allow));
         }
+
+        [Fact]
+        public void SetFileAttributeMakesAReadOnlyFileWritable()
+        {
+            System.IO.File.SetAttributes(file, FileAttributes.ReadOnly);
+            Assert.True(new FileUtilities().SetFileAttribute(file));
+            Assert.False(System.IO.File.GetAttributes(file).HasFlag(FileAttributes.ReadOnly));
+            Assert.False(new FileUtilities().SetFileAttribute(Path.Combine(dir, "missing.xml")));
+        }
     }
 }
