@@ -452,7 +452,7 @@ namespace Nortadex.IQM.DllInterface
             {
                 if (GetAnalogLoop(i) >= 0)
                 {
-                    for (int j = 0; j < 24; j++)
+                    for (int j = 1; j <= 24; j++)
                     {
                         if (GetAnalogLoop(i) == senLoop[j])
                         {

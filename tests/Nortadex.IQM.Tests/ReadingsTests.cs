@@ -73,7 +73,7 @@ namespace Nortadex.IQM.Tests
             sqm.Rd.SetAnalogLoop(2, 3);
             Assert.Equal(new[] { -1, 3, -1, -1 }, AnalogLoops());
             // A sensor put on output 3 takes it from the analog channel.
-            sqm.Rd.SetSensorLoop(1, 3);
+            sqm.Rd.SetSensorLoop(24, 3);
             Assert.Equal(new[] { -1, -1, -1, -1 }, AnalogLoops());
             Assert.Equal(0, sqm.Rd.SendMapAnalog(new[] { -1, 1, 2, -1, 3 }));
             Assert.Equal(1, sqm.Rd.SendMapAnalog(new[] { -1, -1, 2, -1, 2 }));
