@@ -1,8 +1,8 @@
 namespace Nortadex.IQM.DllInterface
 {
 	/// <summary>
-	/// Per-output full scales of 19 slots, yet indexes are checked by the sensor rule. An invalid
-	/// index reads as -99.
+	/// Per-output full scales of 19 slots, checked by the output rule. An invalid index reads as
+	/// -99.
 	/// </summary>
 	public class FullScales
 	{
@@ -19,7 +19,7 @@ namespace Nortadex.IQM.DllInterface
 
 				Utilities utl = new Utilities();
 
-				if (utl.ValidateSensorNum(index))
+				if (utl.ValidateOutputNum(index))
 				{
 					fullscale = this.fullscales[index];
 				}
@@ -29,7 +29,7 @@ namespace Nortadex.IQM.DllInterface
 			{
 				Utilities utl = new Utilities();
 
-				if (utl.ValidateSensorNum(index))
+				if (utl.ValidateOutputNum(index))
 				{
 					this.fullscales[index] = value;
 				}

@@ -15,7 +15,7 @@ namespace Nortadex.IQM.DllInterface
 
 				Utilities utl = new Utilities();
 
-				if (utl.ValidateSensorNum(index))
+				if (utl.ValidateOutputNum(index))
 				{
 					iterm = this.iterms[index];
 				}
@@ -25,7 +25,7 @@ namespace Nortadex.IQM.DllInterface
 			{
 				Utilities utl = new Utilities();
 
-				if (utl.ValidateSensorNum(index))
+				if (utl.ValidateOutputNum(index))
 				{
 					this.iterms[index] = value;
 				}

@@ -1,7 +1,7 @@
 namespace Nortadex.IQM.DllInterface
 {
 	/// <summary>
-	/// Per-output maximum powers of 19 slots, checked by the sensor rule. An invalid index reads as
+	/// Per-output maximum powers of 19 slots, checked by the output rule. An invalid index reads as
 	/// -99.
 	/// </summary>
 	public class MaxPowers
@@ -19,7 +19,7 @@ namespace Nortadex.IQM.DllInterface
 
 				Utilities utl = new Utilities();
 
-				if (utl.ValidateSensorNum(index))
+				if (utl.ValidateOutputNum(index))
 				{
 					maxpower = this.maxpowers[index];
 				}
@@ -29,7 +29,7 @@ namespace Nortadex.IQM.DllInterface
 			{
 				Utilities utl = new Utilities();
 
-				if (utl.ValidateSensorNum(index))
+				if (utl.ValidateOutputNum(index))
 				{
 					this.maxpowers[index] = value;
 				}

@@ -1,7 +1,7 @@
 namespace Nortadex.IQM.DllInterface
 {
 	/// <summary>
-	/// Per-output modes of 19 slots, checked by the sensor rule. An invalid index reads as -99.
+	/// Per-output modes of 19 slots, checked by the output rule. An invalid index reads as -99.
 	/// </summary>
 	public class OutModes
 	{
@@ -18,7 +18,7 @@ namespace Nortadex.IQM.DllInterface
 
 				Utilities utl = new Utilities();
 
-				if (utl.ValidateSensorNum(index))
+				if (utl.ValidateOutputNum(index))
 				{
 					om = this.outmodes[index];
 				}
@@ -28,7 +28,7 @@ namespace Nortadex.IQM.DllInterface
 			{
 				Utilities utl = new Utilities();
 
-				if (utl.ValidateSensorNum(index))
+				if (utl.ValidateOutputNum(index))
 				{
 					this.outmodes[index] = value;
 				}

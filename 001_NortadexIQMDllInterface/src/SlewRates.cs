@@ -1,7 +1,7 @@
 namespace Nortadex.IQM.DllInterface
 {
 	/// <summary>
-	/// Per-output slew rates of 19 slots, checked by the sensor rule. An invalid index reads as
+	/// Per-output slew rates of 19 slots, checked by the output rule. An invalid index reads as
 	/// -99.
 	/// </summary>
 	public class SlewRates
@@ -19,7 +19,7 @@ namespace Nortadex.IQM.DllInterface
 
 				Utilities utl = new Utilities();
 
-				if (utl.ValidateSensorNum(index))
+				if (utl.ValidateOutputNum(index))
 				{
 					slewrate = this.slewrates[index];
 				}
@@ -29,7 +29,7 @@ namespace Nortadex.IQM.DllInterface
 			{
 				Utilities utl = new Utilities();
 
-				if (utl.ValidateSensorNum(index))
+				if (utl.ValidateOutputNum(index))
 				{
 					this.slewrates[index] = value;
 				}

@@ -125,6 +125,8 @@ namespace Nortadex.IQM.Tests
             Assert.Equal(0, word);
             Assert.Equal(1, util.DiffSeconds(DateTime.Today, DateTime.Today.AddSeconds(1.9)));
             Assert.Equal("", sqm.Prms.GetOutputName(19));
+            // The per-output settings take outputs 0 to 18; any other index reads as -99.
+            Assert.Equal(new[] { -99.0, -99, -99 }, new[] { sqm.Prms.ITerm[19], sqm.Prms.SlewRate[20], sqm.Prms.MaxPower[24] });
         }
 
         [Fact]
