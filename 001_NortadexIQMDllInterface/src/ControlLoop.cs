@@ -218,7 +218,7 @@ namespace Nortadex.IQM.DllInterface
             int errCondition = ErrorsNums.OK;
             int tempOutput = (output - 1);
 
-            if (!util.ValidateOutputNum(tempOutput)) {
+            if (!util.ValidateOutputNum(output)) {
                 errCondition = ErrorsNums.OutputNum;
                 err.OnSQMError(new SQMErrorEventArgs(errCondition, ErrorStrings.OutputNum));
             }

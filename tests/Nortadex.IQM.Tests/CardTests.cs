@@ -93,6 +93,7 @@ namespace Nortadex.IQM.Tests
             Assert.Equal(0, sqm.Cl.SendLoop(10, 50, 1, 0, 1));
             sqm.Cl.SendMaxPower(1, 50);
             Assert.Equal(50, sqm.Prms.MaxPower[1]);
+            Assert.Equal(ErrorsNums.OutputNum, sqm.Cl.SendFullScale(19, 5, 80, 10));
             Assert.Equal(ErrorsNums.Power, sqm.Cl.SendPower(1, 60));
             Assert.Equal(0, sqm.Cl.SendPower(1, 45));
             Assert.False(sqm.Cl.GetPIDMode(1));
