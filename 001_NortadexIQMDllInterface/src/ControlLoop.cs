@@ -116,7 +116,7 @@ namespace Nortadex.IQM.DllInterface
                             String.Concat(prms.GetOutputName(output) + " set to PID mode. "), output));
                     }
                 }
-                else {
+                else if (errCondition != ErrorsNums.DllError) {
                     // Any nonzero native result is reported as Unknown, so the native code itself
                     // is not returned.
                     errCondition = ErrorsNums.Unknown;
@@ -169,10 +169,10 @@ namespace Nortadex.IQM.DllInterface
                             String.Concat(prms.GetOutputName(output) + " PID -> Manual Power " + power.ToString("###.#") + "% ."), output));
                     }
                 }
-                else 
+                else if (errCondition != ErrorsNums.DllError)
                 {
                     errCondition = ErrorsNums.Unknown;
-                    err.OnSQMError(new SQMErrorEventArgs(errCondition, errorUnexpectedPower));
+                    err.OnSQMError(new SQMErrorEventArgs(errCondition, String.Concat(errorUnexpectedPower, output)));
                 }
             }
             return (errCondition);
@@ -185,7 +185,8 @@ namespace Nortadex.IQM.DllInterface
         /// <returns>Returns power in percent</returns>
         public double GetPower(int output)
         {
-            // Returns -1.0 when the output number is invalid or the DLL is missing.
+            // Returns -1.0 when the output number is invalid, the DLL is missing or the driver
+            // fails.
             double pwr = -1.0; 
             double[] powers = new double[18];
             if (!util.ValidateOutputNum(output)) {
@@ -193,9 +194,9 @@ namespace Nortadex.IQM.DllInterface
             }
             else {
                 try {
-                    Sif142GetPower(powers);
                     // The native result is a fraction; 0.45 becomes 45.0 percent.
-                    pwr = powers[output - 1] * 100;
+                    if (Sif142GetPower(powers) == 0)
+                        pwr = powers[output - 1] * 100;
                 }
                 catch (System.DllNotFoundException) {
                     err.OnSQMError(new SQMErrorEventArgs(ErrorsNums.DllError, ErrorStrings.DllError));
@@ -250,7 +251,7 @@ namespace Nortadex.IQM.DllInterface
                     prms.MaxPower[output] = maxpwr;
                     prms.SlewRate[output] = slew;
                 }
-                else {
+                else if (errCondition != ErrorsNums.DllError) {
                     errCondition = ErrorsNums.Unknown;
                     err.OnSQMError(new SQMErrorEventArgs(errCondition, String.Concat(errorUnexpectedFS, output)));
                 }
