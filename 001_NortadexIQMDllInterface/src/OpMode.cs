@@ -99,11 +99,10 @@ namespace Nortadex.IQM.DllInterface
 					}
 					catch (DllNotFoundException)
 					{
-						rev[0] = 910;
+						this.prms.Revision[0] = rev[0] = 910;
 					}
 					// Codes of 900 and above are startup faults. When the DLL is missing,
-					// Revision[0] is not updated, so the message is chosen from whatever value it
-					// already held.
+					// Revision[0] holds 910 too, so the message is chosen from it.
 					if (rev[0] >= 900)
 					{
 						switch (prms.Revision[0])
@@ -134,6 +133,9 @@ namespace Nortadex.IQM.DllInterface
 								break;
 							case 909:
 								this.err.OnSQMError(new SQMErrorEventArgs(this.prms.Revision[0], "No SQM-242 driver found."));
+								break;
+							case 910:
+								this.err.OnSQMError(new SQMErrorEventArgs(this.prms.Revision[0], ErrorStrings.DllError));
 								break;
 							default:
 								this.err.OnSQMError(new SQMErrorEventArgs(this.prms.Revision[0], "No vaild WinDriver License error."));
@@ -299,7 +301,15 @@ namespace Nortadex.IQM.DllInterface
         /// </summary>
         public int SendSimulateType(int type)
         {
-            SqmSimulate(type);
+            try
+            {
+                SqmSimulate(type);
+            }
+            catch (DllNotFoundException)
+            {
+                this.err.OnSQMError(new SQMErrorEventArgs(98, "DLL Error."));
+                return 98;
+            }
             int err = this.SendOpMode(1);
             return err;
         }
@@ -307,7 +317,14 @@ namespace Nortadex.IQM.DllInterface
         public void SqmCardInfo()
         {
             int simflag = 0;
-            SqmSystemState(ref prms.CardTypeInstalled, ref prms.ActiveCardType, ref prms.NumCardsInstalled, ref prms.NumOutputsTotal, ref prms.NumSensorsTotal, ref prms.NumOutputsPerCard, ref prms.NumSensorsPerCard, ref simflag, ref prms.NumActiveCards);
+            try
+            {
+                SqmSystemState(ref prms.CardTypeInstalled, ref prms.ActiveCardType, ref prms.NumCardsInstalled, ref prms.NumOutputsTotal, ref prms.NumSensorsTotal, ref prms.NumOutputsPerCard, ref prms.NumSensorsPerCard, ref simflag, ref prms.NumActiveCards);
+            }
+            catch (DllNotFoundException)
+            {
+                this.err.OnSQMError(new SQMErrorEventArgs(98, "DLL Error."));
+            }
             prms.SimEnabled = System.Convert.ToBoolean(simflag);
             // CardTypeInstalled indexes BoardNames directly, so any value outside 0 to 2 throws.
             prms.CardTypeName = prms.BoardNames[prms.CardTypeInstalled];
