@@ -1163,20 +1163,21 @@ namespace Nortadex.IQM.DllInterface
         }
 
         /// <summary>
-        /// Values above rdgFilterMax are clamped to it, and values of 0 or less keep the old size.
+        /// Values of rdgFilterMax and above are clamped to rdgFilterMax - 1, the most readings the
+        /// slots 1..10 hold, and values of 0 or less keep the old size.
         /// The filter is cleared and restarted in every case.
         /// </summary>
         public void SetFilterSize(int value)
         {
             if (value > 0)
             {
-                if (value <= rdgFilterMax)
+                if (value < rdgFilterMax)
                 {
                     filterSize = value;
                 }
                 else
                 {
-                    filterSize = rdgFilterMax;
+                    filterSize = rdgFilterMax - 1;
                 }
             }
 

@@ -48,6 +48,9 @@ namespace Nortadex.IQM.Tests
             ReadEventArgs reading = FirstTimedReading();
             Assert.Equal(25, reading.SensorReadings[0].rate, 6);
             Assert.Equal(25, reading.OutputReadings[0].power, 6);
+            // The ring holds at most 10 readings.
+            sqm.Rd.SetFilterSize(11);
+            Assert.Equal(10, sqm.Rd.GetFilterSize());
         }
 
         [Fact]
