@@ -505,7 +505,8 @@ namespace Nortadex.IQM.DllInterface
 
             try
             {
-                if (Readings.Sif142MapSensors(mapSen) == 0)
+                ret = Readings.Sif142MapSensors(mapSen);
+                if (ret == 0)
                 {
                     //if we get to this point then we know
                     //we are ok for passing in values
@@ -569,7 +570,8 @@ namespace Nortadex.IQM.DllInterface
 
                 try
                 {
-                    if (Readings.Sif142MapAnSensors(mapAn) == 0)
+                    ret = Readings.Sif142MapAnSensors(mapAn);
+                    if (ret == 0)
                     {
                         for (int i = 1; i <= 4; i++)
                         {

@@ -63,6 +63,11 @@ namespace Nortadex.IQM.Tests
             Assert.Equal(3, sqm.Rd.GetSensorLoop(2));
             sqm.Rd.SetSensorLoop(2, 19);
             Assert.Equal((int)Errors.ErrorReference.INVALID_OUTPUT_NUM, errors.Single().ErrorNum);
+            // A map that the driver refuses is reported as a failure and not kept.
+            int[] loops = Enumerable.Repeat(-1, 25).ToArray();
+            loops[1] = 19;
+            Assert.NotEqual(0, sqm.Rd.SendMapSensors(loops));
+            Assert.Equal(-1, sqm.Rd.GetSensorLoop(1));
         }
 
         [Fact]
