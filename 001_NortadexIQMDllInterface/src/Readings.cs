@@ -1345,30 +1345,37 @@ namespace Nortadex.IQM.DllInterface
 
             // The timer is stopped while the driver queue is drained, so a second Elapsed callback
             // cannot run ProcessReading at the same time and overwrite the shared filter slots. It
-            // is re-enabled only after GetReadings returns 0.
+            // is re-enabled after GetReadings returns 0, and also when a subscriber or the
+            // processing throws, so the readings go on.
             aTimer.Enabled = false;
 
             // Each nonzero return means a reading was delivered. The loop keeps reading until the
             // driver reports none left, raising one event per reading. A missing DLL makes
             // GetReadings return 0, so the loop ends instead of spinning.
-            while ((retVal = GetReadings()) != 0)
+            try
             {
-                ProcessReading();
-                ReadEventArgs rdgEvArgs = new ReadEventArgs();
-                // The same sensorArray and outputArray instances go out with every event and are
-                // overwritten by the next ProcessReading. Subscribers that keep values must copy
-                // them before returning.
-                rdgEvArgs.SensorReadings = sensorArray;
-                rdgEvArgs.OutputReadings = outputArray;
-                rdgEvArgs.TimeStamp = timeStamp;
-                // Back-dates the read time by Period seconds for each reading still queued behind
-                // this one. The product is cast to whole seconds before being scaled by 10,000,000
-                // ticks per second. Example: Period 2 and retVal 3 give 4 s, so ReadTime is now
-                // minus 4 s.
-                rdgEvArgs.ReadTime = DateTime.Now - new TimeSpan((long)(prms.Period * (retVal - 1))*10000000);
-                this.OnSqmReadEvent(rdgEvArgs);
+                while ((retVal = GetReadings()) != 0)
+                {
+                    ProcessReading();
+                    ReadEventArgs rdgEvArgs = new ReadEventArgs();
+                    // The same sensorArray and outputArray instances go out with every event and are
+                    // overwritten by the next ProcessReading. Subscribers that keep values must copy
+                    // them before returning.
+                    rdgEvArgs.SensorReadings = sensorArray;
+                    rdgEvArgs.OutputReadings = outputArray;
+                    rdgEvArgs.TimeStamp = timeStamp;
+                    // Back-dates the read time by Period seconds for each reading still queued behind
+                    // this one. The product is cast to whole seconds before being scaled by 10,000,000
+                    // ticks per second. Example: Period 2 and retVal 3 give 4 s, so ReadTime is now
+                    // minus 4 s.
+                    rdgEvArgs.ReadTime = DateTime.Now - new TimeSpan((long)(prms.Period * (retVal - 1))*10000000);
+                    this.OnSqmReadEvent(rdgEvArgs);
+                }
             }
-            aTimer.Enabled = true;
+            finally
+            {
+                aTimer.Enabled = true;
+            }
         }
 
 

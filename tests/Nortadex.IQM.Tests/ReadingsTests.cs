@@ -25,6 +25,9 @@ namespace Nortadex.IQM.Tests
             sqm.Mtrl.SendMaterial(2, 1, 1, 50);
             sqm.Rd.SetSensorLoop(2, 1);
             sqm.Cl.SendPower(1, 20);
+            // A subscriber that throws does not stop the readings that follow.
+            bool thrown = false;
+            sqm.Rd.SqmRdEvent += (s, e) => { if (!thrown) { thrown = true; throw new InvalidOperationException(); } };
             ReadEventArgs reading = FirstTimedReading();
             Assert.Equal(20, reading.SensorReadings[0].rate, 6);
             Assert.Equal(10, reading.SensorReadings[1].rate, 6);
