@@ -222,7 +222,7 @@ namespace Nortadex.IQM.DllInterface
                 sensorLoop[i] = -1;
             }
 
-            for (int i = 0; i < 18; i++)
+            for (int i = 1; i <= 18; i++)
             {
                 // Sets a default crystal-fail count of 3 on the shared Parameters object,
                 // overriding whatever it held.
@@ -1107,21 +1107,22 @@ namespace Nortadex.IQM.DllInterface
                     }
 
                     // When a sensor faults, the other sensors on its output are scanned. If none
-                    // is still enabled, a READINGS event is raised for the output.
+                    // is still enabled with a good crystal, a READINGS event is raised for the
+                    // output.
                     if (GetSensorLoop(sensor) >= 0 && GetOutputEvent(GetSensorLoop(sensor), (int)Parameters.ErrorType.READINGS) == false)
                     {
                         //check if all sensors on the loop are disabled
                         int i;
                         for (i = 1; i <= 24; i++)
                         {
-                            if (GetSensorLoop(i) == GetSensorLoop(sensor) && GetSensorEnabled(i))
+                            if (GetSensorLoop(i) == GetSensorLoop(sensor) && GetSensorEnabled(i) && !GetSensorError(i, (int)Parameters.ErrorType.FREQUENCY) && !GetSensorError(i, (int)Parameters.ErrorType.QUALITY))
                             {
                                 break;
                             }
                         }
 
                         // i reaches 25 only if the scan finished without finding an enabled sensor
-                        // on the loop.
+                        // free of crystal and quality failures on the loop.
                         if (i == 25)
                             SetOutputEvent(GetSensorLoop(sensor), (int)Parameters.ErrorType.READINGS, true);
 

@@ -178,13 +178,15 @@ namespace Nortadex.IQM.Tests
             Assert.Empty(sensorEvents);
             NextReading();
             Assert.Equal(SensorError.Quality, sensorEvents.Single().Event);
+            // Sensor 1 was the only crystal of output 1.
+            Assert.Equal("All crystals failed on Output 1!", outputEvents.Single().Text);
             DateTime until = DateTime.Now.AddSeconds(5);
-            while (outputEvents.Count == 0 && DateTime.Now < until)
+            while (outputEvents.Count == 1 && DateTime.Now < until)
             {
                 NextReading();
             }
-            Assert.Equal((int)Parameters.ErrorType.CONTROL, outputEvents.Single().Event);
-            Assert.Equal("Control error on Output 1!", outputEvents.Single().Text);
+            Assert.Equal((int)Parameters.ErrorType.CONTROL, outputEvents.Last().Event);
+            Assert.Equal("Control error on Output 1!", outputEvents.Last().Text);
         }
 
         [Fact]
@@ -200,6 +202,30 @@ namespace Nortadex.IQM.Tests
             sqm.Rd.ZeroSensor(1);
             NextReading();
             Assert.Equal(SensorError.StabilityOne, sensorEvents.Single().Event);
+        }
+
+        [Fact]
+        public void ClearStatusEnablesEverySensorAgainButTheSecondOfADualPair()
+        {
+            StartMeasuring();
+            sqm.Rd.SetSensorLoop(2, 1);
+            sqm.Rd.SetSensorEnabled(2, false);
+            sqm.Rd.SetSensorEnabled(24, false);
+            sensorEvents.Clear();
+            sqm.Rd.ClearStatus();
+            Assert.True(sqm.Rd.GetSensorEnabled(24));
+            Assert.Equal(Enumerable.Range(1, 24), sensorEvents.Select(e => e.Sensor));
+            Assert.All(sensorEvents, e => Assert.Equal(SensorError.OK, e.Event));
+            // Sensor 2 is mapped again, so it reads and counts in its output's average.
+            sqm.Cl.SendPower(1, 20);
+            ReadEventArgs reading = FirstTimedReading();
+            Assert.Equal(20, reading.SensorReadings[1].rate, 6);
+            Assert.Equal(20, reading.OutputReadings[0].rate, 6);
+            sqm.Rd.SetSensorDual(24, true);
+            Assert.True(sqm.Rd.GetSensorDual(23));
+            sqm.Rd.ClearStatus();
+            Assert.True(sqm.Rd.GetSensorEnabled(23));
+            Assert.False(sqm.Rd.GetSensorEnabled(24));
         }
 
         [Fact]
