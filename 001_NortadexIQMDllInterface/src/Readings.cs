@@ -936,7 +936,7 @@ namespace Nortadex.IQM.DllInterface
                 // the sensor again.
                 if (state)
                 {
-                    failCount[sensor] = 0;
+                    failCount[sensor - 1] = 0;
                     qualityCount[sensor] = 0;
                     qualityIndex[sensor] = 0;
                     for (int i = 0; i <= 15; i++)
