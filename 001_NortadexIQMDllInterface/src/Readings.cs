@@ -701,7 +701,7 @@ namespace Nortadex.IQM.DllInterface
         public void ClearStatus()
         {
 
-            for (int i = 0; i < 24; i++)
+            for (int i = 0; i <= 24; i++)
             {
                 failCount[i] = 0;
                 qualityCount[i] = 0;
@@ -715,15 +715,18 @@ namespace Nortadex.IQM.DllInterface
                 }
             }
 
-            for (int i = 0; i < 18; i++)
+            for (int i = 0; i <= 18; i++)
             {
                 outputStatus[i] = 0;
                 controlErrTimer[i] = DateTime.Now;
             }
 
-            for (int i = 1; i < 24; i++)
+            // Every sensor is enabled again, so the driver map is sent anew and each sensor is
+            // reported OK.
+            this.SendMapSensors(sensorLoop);
+            for (int i = 1; i <= 24; i++)
             {
-                err.OnSQMSensor(new SQMSensorEventArgs(0, GetSensorName(i) + " Sensor Disabled.", i));
+                err.OnSQMSensor(new SQMSensorEventArgs(-1, GetSensorName(i) + " Sensor OK.", i));
 
                 // Disables the even-numbered member of each enabled dual pair, leaving the odd
                 // partner as the active crystal.
@@ -1266,14 +1269,14 @@ namespace Nortadex.IQM.DllInterface
         }
 
         /// <summary>
-        /// Dual sensors are set in pairs. An even index also sets index + 1 and an odd index also
-        /// sets index - 1. Example: 2 sets 3, and 5 sets 4.
+        /// Dual sensors are set in pairs. An odd index also sets index + 1 and an even index also
+        /// sets index - 1. Example: 1 sets 2, and 4 sets 3.
         /// </summary>
         public void SetSensorDual(int index, bool state)
         {
             sensorDual[index] = state;
 
-            if (index % 2 == 0)
+            if (index % 2 == 1)
                 sensorDual[index + 1] = state;
             else
                 sensorDual[index - 1] = state;

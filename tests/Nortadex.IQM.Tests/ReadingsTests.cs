@@ -142,6 +142,9 @@ namespace Nortadex.IQM.Tests
             NextReading();
             Assert.Equal("Sensor 1 Crystal Failure.", sensorEvents.Single().Text);
             Assert.Equal(SensorError.Fail, sensorEvents.Single().Event);
+            // Sensor 1 was the only crystal of output 1.
+            Assert.Equal("All crystals failed on Output 1!", outputEvents.Last().Text);
+            Assert.Equal(3, sqm.Prms.SensorFailLimit[18]);
 
             sqm.Cl.SendPower(1, 0);
             Assert.Equal(0, sqm.Rd.ZeroSensor(1));
