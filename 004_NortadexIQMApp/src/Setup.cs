@@ -91,9 +91,9 @@ namespace Nortadex.IQM.App
 			// limit leaves out of range.
 			numMaxFreq.Maximum = (decimal)(double)sqm.Prms.FrequencyMax / 1000000;
 			numMaxFreq.Minimum = (decimal)5.0;
-			numMinFreq.Maximum = (decimal)(double)((db.InitFreq - .001) / 1e6);
+			numMinFreq.Maximum = (decimal)(double)(db.InitFreq / 1e6 - .001);
 			numMinFreq.Minimum = (decimal)(double)sqm.Prms.FrequencyMin / 1000000;
-			numInitFreq.Maximum = (decimal)(double)((db.MaxFreq - .001) / 1e6);
+			numInitFreq.Maximum = (decimal)(double)(db.MaxFreq / 1e6 - .001);
 			numInitFreq.Minimum = (decimal)4.9;
 
 			string logFile = db.LogFile;
@@ -122,8 +122,8 @@ namespace Nortadex.IQM.App
 			chkControlEnabled.Enabled = ((parent.chkStartStop.Checked) || (parent.chkStartLog.Checked)) ? false : true;
 
             // A first revision entry above 900 overrides the earlier choice: simulation is forced
-            // on and locked, whatever the card count.
-            chkSimEnabled.Enabled = sqm.Prms.Revision[0] > 900 ? false : true;
+            // on and locked, whatever the card count. With no cards installed it stays locked.
+            chkSimEnabled.Enabled = sqm.Prms.Revision[0] > 900 || sqm.Prms.NumCardsInstalled == 0 ? false : true;
             if (sqm.Prms.Revision[0] > 900)
                 chkSimEnabled.Checked = true;
 
