@@ -684,7 +684,7 @@ namespace Nortadex.Utilities.Xml
                 if (element != null)
                 {
                     result = true;
-                    element.SetAttributeValue(attrib, value.ToString());
+                    element.SetAttributeValue(attrib, value);
                 }
             }
             catch (NullReferenceException)
@@ -771,7 +771,7 @@ namespace Nortadex.Utilities.Xml
                 if (element != null)
                 {
                     result = true;
-                    element.SetAttributeValue(attrib, value.ToString());
+                    element.SetAttributeValue(attrib, value);
                 }
             }
             catch (NullReferenceException)
@@ -878,7 +878,7 @@ namespace Nortadex.Utilities.Xml
                           select xml2;
                 var element = xml.FirstOrDefault(); ;
                 if (element != null)
-                    result = Convert.ToSingle(element.Element(elem2).Value);
+                    result = XmlConvert.ToSingle(element.Element(elem2).Value);
             }
             catch (NullReferenceException)
             {
@@ -938,10 +938,10 @@ namespace Nortadex.Utilities.Xml
                 var element = xml.FirstOrDefault(); ;
                 if (element != null)
                 {
-                    result = true;
                     // XElement content is formatted by XmlConvert, so true is written as lowercase
                     // "true". Convert.ToBoolean in GetElementValue reads that regardless of case.
                     element.Element(elem2).ReplaceWith(new XElement(elem2, value));
+                    result = true;
                 }
             }
             catch (NullReferenceException)
@@ -961,11 +961,11 @@ namespace Nortadex.Utilities.Xml
                 var element = xml.FirstOrDefault(); ;
                 if (element != null)
                 {
-                    result = true;
                     // XmlConvert writes floats culture-independently with a dot, e.g. 1.5f as
-                    // "1.5". GetElementValue parses with the current culture, so reading it back
-                    // matches only under a culture that uses the dot.
+                    // "1.5", and GetElementValue reads them back with XmlConvert under any
+                    // culture.
                     element.Element(elem2).ReplaceWith(new XElement(elem2, value));
+                    result = true;
                 }
             }
             catch (NullReferenceException)
@@ -985,8 +985,8 @@ namespace Nortadex.Utilities.Xml
                 var element = xml.FirstOrDefault(); ;
                 if (element != null)
                 {
-                    result = true;
                     element.Element(elem2).ReplaceWith(new XElement(elem2, value));
+                    result = true;
                 }
             }
             catch (NullReferenceException)
@@ -1006,10 +1006,10 @@ namespace Nortadex.Utilities.Xml
                 var element = xml.FirstOrDefault(); ;
                 if (element != null)
                 {
-                    result = true;
                     // A null string creates an empty element <elem2 /> here, rather than removing
                     // it.
                     element.Element(elem2).ReplaceWith(new XElement(elem2, value));
+                    result = true;
                 }
             }
             catch (NullReferenceException)

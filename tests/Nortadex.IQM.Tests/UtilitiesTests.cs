@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Security.AccessControl;
@@ -70,6 +71,18 @@ namespace Nortadex.IQM.Tests
             Assert.True(xml.SetElementValue("Setup", "Count", 4));
             Assert.Equal(4, xml.GetElementValue("Setup", "Count", 0));
             Assert.Equal(8, xml.GetElementValue("Setup", "Missing", 8));
+            // A value written with a dot reads back the same under a culture with a decimal comma.
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            try
+            {
+                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+                Assert.True(xml.SetElementValue("Setup", "Count", 1.5f));
+                Assert.Equal(1.5f, xml.GetElementValue("Setup", "Count", 0f));
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         [Fact]
