@@ -12,4 +12,38 @@ namespace Nortadex.IQM.DllInterface
         public double deviation;
         public double counts;
     }    
+
+    public class SQMSensorEventArgs : System.EventArgs
+    {
+        public SQMSensorEventArgs(int eventnum, string text, int sensor)
+        {
+            this.Event = eventnum;
+            this.Text = text;
+            this.Sensor = sensor;
+        }
+
+        // Property accessor
+        private string _Text;
+        public string Text
+        {
+            get { return _Text; }
+            set { _Text = value; }
+        }
+
+        // Property accessor
+        private int _Event;
+        public int Event
+        {
+            get { return _Event; }
+            set { _Event = value; }
+        }
+
+        // Property accessor
+        private int _Sensor;
+        public int Sensor
+        {
+            get { return _Sensor; }
+            set { _Sensor = value; }
+        }
+    }
 }
