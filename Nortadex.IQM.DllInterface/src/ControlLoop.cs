@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using Nortadex.IQM.DllInterface;
 
 namespace Nortadex.IQM.DllInterface
 {
@@ -70,7 +69,7 @@ namespace Nortadex.IQM.DllInterface
         {
             // Checks run in order and only the first failing one raises an event, so one call
             // raises at most one error.
-            int errCondition = ErrorsNums.OK; int tempOutput = output - 1;
+            int errCondition = ErrorsNums.OK;
             if (rate < prms.RateMin || rate > prms.RateMax) {
                 errCondition = ErrorsNums.Rate;
                 err.OnSQMError(new SQMErrorEventArgs(errCondition, String.Format(errorRate, prms.RateMin, prms.RateMax)));
@@ -95,7 +94,7 @@ namespace Nortadex.IQM.DllInterface
                 // Only a missing DLL is caught; any other exception from the native call reaches
                 // the caller.
                 try {
-                    errCondition = Sif142Loop2(rate, pTerm, iTerm, dTerm, tempOutput);
+                    errCondition = Sif142Loop2(rate, pTerm, iTerm, dTerm, output - 1);
                 }
                 catch (System.DllNotFoundException) {
                     errCondition = ErrorsNums.DllError;
@@ -113,7 +112,7 @@ namespace Nortadex.IQM.DllInterface
                     if (prms.OutMode[output] == OutputStatus.SQM_OUT_MAN) {
                         prms.OutMode[output] = OutputStatus.SQM_OUT_PID;
                         err.OnSQMOutput(new SQMOutputEventArgs(OutputStatus.SQM_OUT_PID,
-                            String.Concat(prms.GetOutputName(output) + " set to PID mode. "), output));
+                            prms.GetOutputName(output) + " set to PID mode. ", output));
                     }
                 }
                 else if (errCondition != ErrorsNums.DllError) {
@@ -135,11 +134,7 @@ namespace Nortadex.IQM.DllInterface
         public int SendPower(int output, double power)
         {
             int errCondition = ErrorsNums.OK;
-            if (p > 0 && p == power) {
-                p = power;
-            } else {
-                p = power;
-            }
+            p = power;
             if (!util.ValidateOutputNum(output)) {
                 errCondition = ErrorsNums.OutputNum;
                 err.OnSQMError(new SQMErrorEventArgs(errCondition, ErrorStrings.OutputNum));
@@ -166,7 +161,7 @@ namespace Nortadex.IQM.DllInterface
                     {
                         prms.OutMode[output] = OutputStatus.SQM_OUT_MAN;
                         err.OnSQMOutput(new SQMOutputEventArgs(OutputStatus.SQM_OUT_MAN,
-                            String.Concat(prms.GetOutputName(output) + " PID -> Manual Power " + power.ToString("###.#") + "% ."), output));
+                            prms.GetOutputName(output) + " PID -> Manual Power " + power.ToString("###.#") + "% .", output));
                     }
                 }
                 else if (errCondition != ErrorsNums.DllError)
@@ -217,7 +212,6 @@ namespace Nortadex.IQM.DllInterface
                                 double maxpwr, double slew)
         {
             int errCondition = ErrorsNums.OK;
-            int tempOutput = (output - 1);
 
             if (!util.ValidateOutputNum(output)) {
                 errCondition = ErrorsNums.OutputNum;
@@ -238,7 +232,7 @@ namespace Nortadex.IQM.DllInterface
             else {
                 try {
                     // Maximum power and slew are sent as fractions, so 80 percent becomes 0.8.
-                    errCondition = Sif142FullScale(tempOutput, fsvolts, maxpwr / 100, slew / 100);
+                    errCondition = Sif142FullScale(output - 1, fsvolts, maxpwr / 100, slew / 100);
                 }
                 catch (System.DllNotFoundException) {
                     errCondition = ErrorsNums.DllError;

@@ -8,8 +8,6 @@ namespace Nortadex.IQM.DllInterface
 	{
 		private double[] densitys = new double[25];
 
-		private Utilities utl = new Utilities();
-
 		public Densitys()
 		{ }
 

@@ -41,7 +41,7 @@ namespace Nortadex.IQM.DllInterface
                                 double zFactor, double tooling)
         {
             // The native call takes a one-bit channel mask; sensor 3 gives 1 << 2, which is 4.
-            int errCondition = ErrorsNums.OK; int tempSensor = sensor - 1;
+            int errCondition = ErrorsNums.OK;
             if (!util.ValidateSensorNum(sensor)) {
                 errCondition = ErrorsNums.SensorNum;
                 err.OnSQMError(new SQMErrorEventArgs(errCondition, ErrorStrings.SensorNum));
@@ -63,10 +63,10 @@ namespace Nortadex.IQM.DllInterface
                     // Tooling is sent as a fraction, for example 100 becomes 1.0; zero is sent as
                     // 0.
                     if (tooling == 0) {
-                        errCondition = Sif142Material(1 << (tempSensor), density, zFactor, 0);
+                        errCondition = Sif142Material(1 << (sensor - 1), density, zFactor, 0);
                     }
                     else {
-                        errCondition = Sif142Material(1 << (tempSensor), density, zFactor, tooling / 100);
+                        errCondition = Sif142Material(1 << (sensor - 1), density, zFactor, tooling / 100);
                     }
                     // Here a native failure keeps the native code instead of mapping it to Unknown
                     // as ControlLoop does.

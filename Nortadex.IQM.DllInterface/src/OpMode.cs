@@ -261,7 +261,6 @@ namespace Nortadex.IQM.DllInterface
 						err = OpMode.Sif142Simulate(mode);	// set mode.
 						if (err == 0)
 						{
-							Errors iqme = new Errors();
 							this.Mode = mode;
 
                             switch (Mode)
@@ -310,8 +309,7 @@ namespace Nortadex.IQM.DllInterface
                 this.err.OnSQMError(new SQMErrorEventArgs(98, "DLL Error."));
                 return 98;
             }
-            int err = this.SendOpMode(1);
-            return err;
+            return this.SendOpMode(1);
         }
 
         public void SqmCardInfo()

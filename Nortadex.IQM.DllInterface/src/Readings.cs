@@ -521,13 +521,13 @@ namespace Nortadex.IQM.DllInterface
                 }
                 else
                 {
-                    err.OnSQMError(new SQMErrorEventArgs((int)ret, UnreslovedMapSensorErrorString));
+                    err.OnSQMError(new SQMErrorEventArgs(ret, UnreslovedMapSensorErrorString));
                 }
             }
             catch (DllNotFoundException)
             {
                 ret = (int)Errors.ErrorReference.DLL_LOAD_ERROR;
-                err.OnSQMError(new SQMErrorEventArgs((int)ret, "DLL Error."));
+                err.OnSQMError(new SQMErrorEventArgs(ret, "DLL Error."));
             }
 
             return ret;
@@ -580,13 +580,13 @@ namespace Nortadex.IQM.DllInterface
                     }
                     else
                     {
-                        err.OnSQMError(new SQMErrorEventArgs((int)ret, UnreslovedAnMapSensorErrorString));
+                        err.OnSQMError(new SQMErrorEventArgs(ret, UnreslovedAnMapSensorErrorString));
                     }
                 }
                 catch (DllNotFoundException)
                 {
                     ret = (int)Errors.ErrorReference.DLL_LOAD_ERROR;
-                    err.OnSQMError(new SQMErrorEventArgs((int)ret, "DLL Error."));
+                    err.OnSQMError(new SQMErrorEventArgs(ret, "DLL Error."));
                 }
             }
 
@@ -1326,7 +1326,7 @@ namespace Nortadex.IQM.DllInterface
         public void InitTimer()
         {
             // Polls the driver every 10 ms. OnTimedEvent drains any backlog on each tick.
-            aTimer = new System.Timers.Timer((double)(10));
+            aTimer = new System.Timers.Timer(10);
 
 
             // Hook up the Elapsed event for the timer. 
