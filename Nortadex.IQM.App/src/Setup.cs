@@ -31,9 +31,9 @@ namespace Nortadex.IQM.App
 		private void btnOK_Click(object sender, EventArgs e)
 		{
 			// The spinners show MHz and db stores Hz, so 6.1 is stored as 6,100,000.
-			db.MaxFreq = Convert.ToSingle(numMaxFreq.Value) * (float)1e6;
-			db.InitFreq = Convert.ToSingle(numInitFreq.Value) * (float)1e6;
-			db.MinFreq = Convert.ToSingle(numMinFreq.Value) * (float)1e6;
+			db.MaxFreq = Convert.ToSingle(numMaxFreq.Value) * 1e6f;
+			db.InitFreq = Convert.ToSingle(numInitFreq.Value) * 1e6f;
+			db.MinFreq = Convert.ToSingle(numMinFreq.Value) * 1e6f;
 			db.Period = Convert.ToSingle(cbPeriod.SelectedItem);
 			db.FilterReadings = (int)numFilterReadings.Value;
 			db.Units = (string)cbUnits.SelectedItem;
@@ -77,9 +77,9 @@ namespace Nortadex.IQM.App
 		private void Setup_Load(object sender, EventArgs e)
 		{
 			// Hz are turned into MHz, so 6,000,000 shows as 6.
-			numMaxFreq.Value = (decimal)(float)db.MaxFreq / 1000000;
-			numInitFreq.Value = (decimal)(float)db.InitFreq / 1000000;
-			numMinFreq.Value = (decimal)(float)db.MinFreq / 1000000;
+			numMaxFreq.Value = (decimal)db.MaxFreq / 1000000;
+			numInitFreq.Value = (decimal)db.InitFreq / 1000000;
+			numMinFreq.Value = (decimal)db.MinFreq / 1000000;
 			// Formatting with "0.#0" turns 0.25 into "0.25" and 1 into "1.00", matching the list
 			// items. A period not in the list falls back to "0.10".
 			cbPeriod.SelectedItem = cbPeriod.Items.Contains(db.Period.ToString("0.#0")) ? db.Period.ToString("0.#0") : "0.10";
@@ -89,12 +89,12 @@ namespace Nortadex.IQM.App
 			chkControlEnabled.Checked = db.ControlEnabled;
 			// The limits are set after the values, so NumericUpDown moves any value that a new
 			// limit leaves out of range.
-			numMaxFreq.Maximum = (decimal)(double)sqm.Prms.FrequencyMax / 1000000;
-			numMaxFreq.Minimum = (decimal)5.0;
-			numMinFreq.Maximum = (decimal)(double)(db.InitFreq / 1e6 - .001);
-			numMinFreq.Minimum = (decimal)(double)sqm.Prms.FrequencyMin / 1000000;
-			numInitFreq.Maximum = (decimal)(double)(db.MaxFreq / 1e6 - .001);
-			numInitFreq.Minimum = (decimal)4.9;
+			numMaxFreq.Maximum = (decimal)sqm.Prms.FrequencyMax / 1000000;
+			numMaxFreq.Minimum = 5.0m;
+			numMinFreq.Maximum = (decimal)(db.InitFreq / 1e6 - .001);
+			numMinFreq.Minimum = (decimal)sqm.Prms.FrequencyMin / 1000000;
+			numInitFreq.Maximum = (decimal)(db.MaxFreq / 1e6 - .001);
+			numInitFreq.Minimum = 4.9m;
 
 			string logFile = db.LogFile;
 			if (logFile == "")
@@ -117,13 +117,13 @@ namespace Nortadex.IQM.App
 			}
 
 			//disable sim selection in run mode
-			grpSimulate.Enabled = (parent.OpMode == 0) ? true : false;
+			grpSimulate.Enabled = parent.OpMode == 0;
 			// Control enabling is locked while the parent's start/stop or log box is checked.
-			chkControlEnabled.Enabled = ((parent.chkStartStop.Checked) || (parent.chkStartLog.Checked)) ? false : true;
+			chkControlEnabled.Enabled = !(parent.chkStartStop.Checked || parent.chkStartLog.Checked);
 
             // A first revision entry above 900 overrides the earlier choice: simulation is forced
             // on and locked, whatever the card count. With no cards installed it stays locked.
-            chkSimEnabled.Enabled = sqm.Prms.Revision[0] > 900 || sqm.Prms.NumCardsInstalled == 0 ? false : true;
+            chkSimEnabled.Enabled = !(sqm.Prms.Revision[0] > 900 || sqm.Prms.NumCardsInstalled == 0);
             if (sqm.Prms.Revision[0] > 900)
                 chkSimEnabled.Checked = true;
 
@@ -163,18 +163,18 @@ namespace Nortadex.IQM.App
 		/// </summary>
 		private void numMaxFreq_ValueChanged(object sender, EventArgs e)
 		{
-			numInitFreq.Maximum = numMaxFreq.Value - (decimal).001;
+			numInitFreq.Maximum = numMaxFreq.Value - .001m;
 		}
 
 		private void numInitFreq_ValueChanged(object sender, EventArgs e)
 		{
-			numInitFreq.Maximum = numMaxFreq.Value - (decimal).001;
-			numMinFreq.Maximum = numInitFreq.Value - (decimal).001;
+			numInitFreq.Maximum = numMaxFreq.Value - .001m;
+			numMinFreq.Maximum = numInitFreq.Value - .001m;
 		}
 
 		private void numMinFreq_ValueChanged(object sender, EventArgs e)
 		{
-			numMinFreq.Maximum = numInitFreq.Value - (decimal).001;
+			numMinFreq.Maximum = numInitFreq.Value - .001m;
 		}
 
         /// <summary>
