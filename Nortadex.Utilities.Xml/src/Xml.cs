@@ -858,7 +858,7 @@ namespace Nortadex.Utilities.Xml
             {
                 var xml = from xml2 in doc.Descendants(elem1)
                           select xml2;
-                var element = xml.FirstOrDefault(); ;
+                var element = xml.FirstOrDefault();
                 if (element != null)
                     result = Convert.ToBoolean(element.Element(elem2).Value);
             }
@@ -876,7 +876,7 @@ namespace Nortadex.Utilities.Xml
             {
                 var xml = from xml2 in doc.Descendants(elem1)
                           select xml2;
-                var element = xml.FirstOrDefault(); ;
+                var element = xml.FirstOrDefault();
                 if (element != null)
                     result = XmlConvert.ToSingle(element.Element(elem2).Value);
             }
@@ -894,7 +894,7 @@ namespace Nortadex.Utilities.Xml
             {
                 var xml = from xml2 in doc.Descendants(elem1)
                           select xml2;
-                var element = xml.FirstOrDefault(); ;
+                var element = xml.FirstOrDefault();
                 if (element != null)
                     result = Convert.ToInt32(element.Element(elem2).Value);
             }
@@ -912,9 +912,9 @@ namespace Nortadex.Utilities.Xml
             {
                 var xml = from xml2 in doc.Descendants(elem1)
                           select xml2;
-                var element = xml.FirstOrDefault(); ;
+                var element = xml.FirstOrDefault();
                 if (element != null)
-                    result = Convert.ToString(element.Element(elem2).Value);
+                    result = element.Element(elem2).Value;
             }
             catch (NullReferenceException)
             {
@@ -935,7 +935,7 @@ namespace Nortadex.Utilities.Xml
             {
                 var xml = from xml2 in doc.Descendants(elem1)
                           select xml2;
-                var element = xml.FirstOrDefault(); ;
+                var element = xml.FirstOrDefault();
                 if (element != null)
                 {
                     // XElement content is formatted by XmlConvert, so true is written as lowercase
@@ -958,7 +958,7 @@ namespace Nortadex.Utilities.Xml
             {
                 var xml = from xml2 in doc.Descendants(elem1)
                           select xml2;
-                var element = xml.FirstOrDefault(); ;
+                var element = xml.FirstOrDefault();
                 if (element != null)
                 {
                     // XmlConvert writes floats culture-independently with a dot, e.g. 1.5f as
@@ -982,7 +982,7 @@ namespace Nortadex.Utilities.Xml
             {
                 var xml = from xml2 in doc.Descendants(elem1)
                           select xml2;
-                var element = xml.FirstOrDefault(); ;
+                var element = xml.FirstOrDefault();
                 if (element != null)
                 {
                     element.Element(elem2).ReplaceWith(new XElement(elem2, value));
@@ -1003,7 +1003,7 @@ namespace Nortadex.Utilities.Xml
             {
                 var xml = from xml2 in doc.Descendants(elem1)
                           select xml2;
-                var element = xml.FirstOrDefault(); ;
+                var element = xml.FirstOrDefault();
                 if (element != null)
                 {
                     // A null string creates an empty element <elem2 /> here, rather than removing
