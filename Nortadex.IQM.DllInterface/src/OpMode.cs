@@ -197,19 +197,19 @@ namespace Nortadex.IQM.DllInterface
 					}
 					catch (DllNotFoundException)
 					{
-						err = 98;
-						this.err.OnSQMError(new SQMErrorEventArgs(err, "DLL Error."));
+						err = ErrorsNums.DllError;
+						this.err.OnSQMError(new SQMErrorEventArgs(err, ErrorStrings.DllError));
 					}
 				}
 				else
 				{
-					err = 2;
+					err = ErrorsNums.Period;
 					this.err.OnSQMError(new SQMErrorEventArgs(err, string.Format(errorPeriod, this.prms.PeriodMin, this.prms.PeriodMax)));
 				}
 			}
 			else
 			{
-				err = 1;
+				err = ErrorsNums.Frequency;
 				this.err.OnSQMError(new SQMErrorEventArgs(err, string.Format(errorFrequency, this.prms.FrequencyMin, this.prms.FrequencyMax)));
 			}
 
@@ -227,14 +227,14 @@ namespace Nortadex.IQM.DllInterface
 				err = OpMode.Sif142StartMeas();
 				if (err != 0)
 				{
-					err = 99;
+					err = ErrorsNums.Unknown;
 					this.err.OnSQMError(new SQMErrorEventArgs(err, this.errorUnknownStartMeas));
 				}
 			}
 			catch (DllNotFoundException)
 			{
-				err = 98;
-				this.err.OnSQMError(new SQMErrorEventArgs(err, "DLL Error."));
+				err = ErrorsNums.DllError;
+				this.err.OnSQMError(new SQMErrorEventArgs(err, ErrorStrings.DllError));
 			}
 			return err;
 		}
@@ -275,18 +275,18 @@ namespace Nortadex.IQM.DllInterface
 						}
 						else
 						{
-							err = 99;	// Unexpected Error
+							err = ErrorsNums.Unknown;	// Unexpected Error
 							this.err.OnSQMError(new SQMErrorEventArgs(err, this.errorUnknown));
 						}
 					}
 					catch (DllNotFoundException)
 					{
-						err = 98;
-						this.err.OnSQMError(new SQMErrorEventArgs(err, "DLL Error."));
+						err = ErrorsNums.DllError;
+						this.err.OnSQMError(new SQMErrorEventArgs(err, ErrorStrings.DllError));
 					}
 					break;
 				default:
-					err = 17;	// Not a valid SQM mode
+					err = ErrorsNums.SIM;	// Not a valid SQM mode
 					this.err.OnSQMError(new SQMErrorEventArgs(err, errorSim));
 					break;
 			}
@@ -306,8 +306,8 @@ namespace Nortadex.IQM.DllInterface
             }
             catch (DllNotFoundException)
             {
-                this.err.OnSQMError(new SQMErrorEventArgs(98, "DLL Error."));
-                return 98;
+                this.err.OnSQMError(new SQMErrorEventArgs(ErrorsNums.DllError, ErrorStrings.DllError));
+                return ErrorsNums.DllError;
             }
             return this.SendOpMode(1);
         }
@@ -321,7 +321,7 @@ namespace Nortadex.IQM.DllInterface
             }
             catch (DllNotFoundException)
             {
-                this.err.OnSQMError(new SQMErrorEventArgs(98, "DLL Error."));
+                this.err.OnSQMError(new SQMErrorEventArgs(ErrorsNums.DllError, ErrorStrings.DllError));
             }
             prms.SimEnabled = System.Convert.ToBoolean(simflag);
             // CardTypeInstalled indexes BoardNames directly, so any value outside 0 to 2 throws.

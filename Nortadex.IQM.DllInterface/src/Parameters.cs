@@ -56,8 +56,8 @@ namespace Nortadex.IQM.DllInterface
 				this.PTerm[i] = this.PTermMin;
 				this.ITerm[i] = this.ITermMin;
 				this.DTerm[i] = this.DTermMin;
-				// Every output starts with mode 2.
-				this.OutMode[i] = 2;
+				// Every output starts in PID mode.
+				this.OutMode[i] = OutputStatus.SQM_OUT_PID;
 				this.msOutputName[i] = "Output " + i;
 			}
 		}

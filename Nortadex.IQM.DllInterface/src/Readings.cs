@@ -292,7 +292,7 @@ namespace Nortadex.IQM.DllInterface
             catch (DllNotFoundException)
             {
 
-                err.OnSQMError(new SQMErrorEventArgs((int)Errors.ErrorReference.DLL_LOAD_ERROR, "DLL Error."));
+                err.OnSQMError(new SQMErrorEventArgs((int)Errors.ErrorReference.DLL_LOAD_ERROR, ErrorStrings.DllError));
             }
 
             return ret;
@@ -412,7 +412,7 @@ namespace Nortadex.IQM.DllInterface
             }
             catch (DllNotFoundException)
             {
-                err.OnSQMError(new SQMErrorEventArgs((int)Errors.ErrorReference.DLL_LOAD_ERROR, "DLL Error."));
+                err.OnSQMError(new SQMErrorEventArgs((int)Errors.ErrorReference.DLL_LOAD_ERROR, ErrorStrings.DllError));
             }
             if (ret > 0)
             {
@@ -527,7 +527,7 @@ namespace Nortadex.IQM.DllInterface
             catch (DllNotFoundException)
             {
                 ret = (int)Errors.ErrorReference.DLL_LOAD_ERROR;
-                err.OnSQMError(new SQMErrorEventArgs(ret, "DLL Error."));
+                err.OnSQMError(new SQMErrorEventArgs(ret, ErrorStrings.DllError));
             }
 
             return ret;
@@ -586,7 +586,7 @@ namespace Nortadex.IQM.DllInterface
                 catch (DllNotFoundException)
                 {
                     ret = (int)Errors.ErrorReference.DLL_LOAD_ERROR;
-                    err.OnSQMError(new SQMErrorEventArgs(ret, "DLL Error."));
+                    err.OnSQMError(new SQMErrorEventArgs(ret, ErrorStrings.DllError));
                 }
             }
 
@@ -629,7 +629,7 @@ namespace Nortadex.IQM.DllInterface
             if (!util.ValidateSensorNum(sensor))
             {
                 ret = (int)Errors.ErrorReference.INVALID_SENSOR_NUM;
-                err.OnSQMError(new SQMErrorEventArgs(ret, "Invalid Sensor Number."));
+                err.OnSQMError(new SQMErrorEventArgs(ret, ErrorStrings.SensorNum));
             }
             else
             {
@@ -651,7 +651,7 @@ namespace Nortadex.IQM.DllInterface
                 catch (DllNotFoundException)
                 {
                     ret = (int)Errors.ErrorReference.DLL_LOAD_ERROR;
-                    err.OnSQMError(new SQMErrorEventArgs(ret, "DLL Error."));
+                    err.OnSQMError(new SQMErrorEventArgs(ret, ErrorStrings.DllError));
                 }
             }
 
@@ -668,7 +668,7 @@ namespace Nortadex.IQM.DllInterface
             if (!util.ValidateOutputNum(loop - 1))
             {
                 ret = (int)Errors.ErrorReference.INVALID_OUTPUT_NUM;
-                err.OnSQMError(new SQMErrorEventArgs(ret, "Invalid Output Number."));
+                err.OnSQMError(new SQMErrorEventArgs(ret, ErrorStrings.OutputNum));
             }
             else
             {
@@ -687,7 +687,7 @@ namespace Nortadex.IQM.DllInterface
                 catch (DllNotFoundException)
                 {
                     ret = (int)Errors.ErrorReference.DLL_LOAD_ERROR;
-                    err.OnSQMError(new SQMErrorEventArgs(ret, "DLL Error."));
+                    err.OnSQMError(new SQMErrorEventArgs(ret, ErrorStrings.DllError));
                 }
             }
 
@@ -726,7 +726,7 @@ namespace Nortadex.IQM.DllInterface
             this.SendMapSensors(sensorLoop);
             for (int i = 1; i <= 24; i++)
             {
-                err.OnSQMSensor(new SQMSensorEventArgs(-1, GetSensorName(i) + " Sensor OK.", i));
+                err.OnSQMSensor(new SQMSensorEventArgs(SensorError.OK, GetSensorName(i) + " Sensor OK.", i));
 
                 // Disables the even-numbered member of each enabled dual pair, leaving the odd
                 // partner as the active crystal.
@@ -925,7 +925,7 @@ namespace Nortadex.IQM.DllInterface
                 ret = !GetSensorError(sensor, (int)Parameters.ErrorType.DISABLED);
             }
             else
-                err.OnSQMError(new SQMErrorEventArgs((int)Errors.ErrorReference.INVALID_SENSOR_NUM, "Invalid Sensor Number."));
+                err.OnSQMError(new SQMErrorEventArgs((int)Errors.ErrorReference.INVALID_SENSOR_NUM, ErrorStrings.SensorNum));
 
             return ret;
         }
@@ -956,7 +956,7 @@ namespace Nortadex.IQM.DllInterface
 
             }
             else
-                err.OnSQMError(new SQMErrorEventArgs((int)Errors.ErrorReference.INVALID_SENSOR_NUM, "Invalid Sensor Number."));
+                err.OnSQMError(new SQMErrorEventArgs((int)Errors.ErrorReference.INVALID_SENSOR_NUM, ErrorStrings.SensorNum));
 
 
         }
@@ -986,7 +986,7 @@ namespace Nortadex.IQM.DllInterface
             }
             else
             {
-                err.OnSQMError(new SQMErrorEventArgs((int)Errors.ErrorReference.INVALID_OUTPUT_NUM, "Invalid Output Number."));
+                err.OnSQMError(new SQMErrorEventArgs((int)Errors.ErrorReference.INVALID_OUTPUT_NUM, ErrorStrings.OutputNum));
             }
         }
 
@@ -1001,7 +1001,7 @@ namespace Nortadex.IQM.DllInterface
             else
             {
                 ret = -1;
-                err.OnSQMError(new SQMErrorEventArgs((int)Errors.ErrorReference.INVALID_SENSOR_NUM, "Invalid Sensor Number."));
+                err.OnSQMError(new SQMErrorEventArgs((int)Errors.ErrorReference.INVALID_SENSOR_NUM, ErrorStrings.SensorNum));
             }
             return ret;
         }
@@ -1025,13 +1025,13 @@ namespace Nortadex.IQM.DllInterface
                 }
                 else
                 {
-                    err.OnSQMError(new SQMErrorEventArgs((int)Errors.ErrorReference.INVALID_OUTPUT_NUM, "Invalid Output Number."));
+                    err.OnSQMError(new SQMErrorEventArgs((int)Errors.ErrorReference.INVALID_OUTPUT_NUM, ErrorStrings.OutputNum));
                 }
 
             }
             else
             {
-                err.OnSQMError(new SQMErrorEventArgs((int)Errors.ErrorReference.INVALID_SENSOR_NUM, "Invalid Sensor Number."));
+                err.OnSQMError(new SQMErrorEventArgs((int)Errors.ErrorReference.INVALID_SENSOR_NUM, ErrorStrings.SensorNum));
             }
         }
 
@@ -1046,7 +1046,7 @@ namespace Nortadex.IQM.DllInterface
             else
             {
                 ret = -1;
-                err.OnSQMError(new SQMErrorEventArgs((int)Errors.ErrorReference.INVALID_SENSOR_NUM, "Invalid Sensor Number."));
+                err.OnSQMError(new SQMErrorEventArgs((int)Errors.ErrorReference.INVALID_SENSOR_NUM, ErrorStrings.SensorNum));
             }
             return ret;
         }
@@ -1091,19 +1091,19 @@ namespace Nortadex.IQM.DllInterface
                             // A disabled sensor is remapped at once so the driver stops using it
                             // on its output.
                             this.SendMapSensors(sensorLoop);
-                            err.OnSQMSensor(new SQMSensorEventArgs(0, GetSensorName(sensor) + " Sensor Disabled.", sensor));
+                            err.OnSQMSensor(new SQMSensorEventArgs(SensorError.Disable, GetSensorName(sensor) + " Sensor Disabled.", sensor));
                             break;
                         case ((int)Parameters.ErrorType.FREQUENCY):
-                            err.OnSQMSensor(new SQMSensorEventArgs(1, GetSensorName(sensor) + " Crystal Failure.", sensor));
+                            err.OnSQMSensor(new SQMSensorEventArgs(SensorError.Fail, GetSensorName(sensor) + " Crystal Failure.", sensor));
                             break;
                         case ((int)Parameters.ErrorType.QUALITY):
-                            err.OnSQMSensor(new SQMSensorEventArgs(2, GetSensorName(sensor) + " Quality Failure.", sensor));
+                            err.OnSQMSensor(new SQMSensorEventArgs(SensorError.Quality, GetSensorName(sensor) + " Quality Failure.", sensor));
                             break;
                         case ((int)Parameters.ErrorType.STAB_SINGLE):
-                            err.OnSQMSensor(new SQMSensorEventArgs(3, GetSensorName(sensor) + " Stability single failure.", sensor));
+                            err.OnSQMSensor(new SQMSensorEventArgs(SensorError.StabilityOne, GetSensorName(sensor) + " Stability single failure.", sensor));
                             break;
                         case ((int)Parameters.ErrorType.STAB_SUM):
-                            err.OnSQMSensor(new SQMSensorEventArgs(4, GetSensorName(sensor) + " Stability sum failure.", sensor));
+                            err.OnSQMSensor(new SQMSensorEventArgs(SensorError.StabilitySum, GetSensorName(sensor) + " Stability sum failure.", sensor));
                             break;
                         default:
                             break;
@@ -1144,7 +1144,7 @@ namespace Nortadex.IQM.DllInterface
                     if (sensorError[sensor] == 0)
                     {
                         this.SendMapSensors(sensorLoop);
-                        err.OnSQMSensor(new SQMSensorEventArgs(-1, GetSensorName(sensor) + " Sensor OK.", sensor));
+                        err.OnSQMSensor(new SQMSensorEventArgs(SensorError.OK, GetSensorName(sensor) + " Sensor OK.", sensor));
                     }
                 }
 
@@ -1245,7 +1245,7 @@ namespace Nortadex.IQM.DllInterface
             }
             else
             {
-                err.OnSQMError(new SQMErrorEventArgs((int)Errors.ErrorReference.INVALID_SENSOR_NUM, "Invalid Sensor Number."));
+                err.OnSQMError(new SQMErrorEventArgs((int)Errors.ErrorReference.INVALID_SENSOR_NUM, ErrorStrings.SensorNum));
                 ret = "";
             }
             return ret;
@@ -1259,7 +1259,7 @@ namespace Nortadex.IQM.DllInterface
             }
             else
             {
-                err.OnSQMError(new SQMErrorEventArgs((int)Errors.ErrorReference.INVALID_SENSOR_NUM, "Invalid Sensor Number."));
+                err.OnSQMError(new SQMErrorEventArgs((int)Errors.ErrorReference.INVALID_SENSOR_NUM, ErrorStrings.SensorNum));
             }
         }
 
@@ -1298,7 +1298,7 @@ namespace Nortadex.IQM.DllInterface
             catch (DllNotFoundException)
             {
 
-                err.OnSQMError(new SQMErrorEventArgs((int)Errors.ErrorReference.DLL_LOAD_ERROR, "DLL Error."));
+                err.OnSQMError(new SQMErrorEventArgs((int)Errors.ErrorReference.DLL_LOAD_ERROR, ErrorStrings.DllError));
             }
 
             for (int i = 0; i < 24; i++)
