@@ -17,7 +17,7 @@ namespace Nortadex.IQM.DllInterface
             DLL_LOAD_ERROR = ErrorsNums.DllError,
             INVALID_SENSOR_NUM = ErrorsNums.SensorNum,
             INVALID_OUTPUT_NUM = ErrorsNums.OutputNum,
-            Readings_ZERO_THICKNESS_UNKNOWN_ERROR_ERROR = ErrorsNums.Unknown
+            ZERO_THICKNESS_UNKNOWN_ERROR = ErrorsNums.Unknown
         }
 
         public event EventHandler<SQMErrorEventArgs> SQMErrorEvent;

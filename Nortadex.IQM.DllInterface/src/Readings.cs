@@ -141,7 +141,7 @@ namespace Nortadex.IQM.DllInterface
         private int filterSize = 4;
 
         //order of usage, size off filter at startup is 1
-        private int filterTemp = 1;
+        private int filterCount = 1;
 
         //sensor name,info
         private string[] sensorName = new string[25];
@@ -180,7 +180,7 @@ namespace Nortadex.IQM.DllInterface
         //control error timer
         private DateTime[] controlErrTimer = new DateTime[19];
 
-        //helper classes are passed in from SqmInterface
+        //helper classes are passed in from DllInterface
         private ControlLoop ctrl;
         private Material mtrl;
         private Parameters prms;
@@ -305,7 +305,7 @@ namespace Nortadex.IQM.DllInterface
             int[] counter = new int[18];
 
             // The newest driver reading is copied into the current ring slot before averaging. The
-            // loops below read slots 1..filterTemp, which holds the current slot.
+            // loops below read slots 1..filterCount, which holds the current slot.
             Array.Copy(rdgFilterTmp, rdgFilter[rdgNum], rdgFilterTmp.Length);
             Array.Copy(pwrFilterTmp, pwrFilter[rdgNum], pwrFilterTmp.Length);
 
@@ -314,13 +314,13 @@ namespace Nortadex.IQM.DllInterface
             {
                 int index = i - 1;
                 tmp = 0;
-                for (int j = 1; j < filterTemp + 1; j++)
+                for (int j = 1; j < filterCount + 1; j++)
                 {
                     tmp += rdgFilter[j][(int) Index.rate, index];
                 }
                 // Only rate is averaged over the filter. Thickness, frequency and counts below are
                 // taken from the newest slot alone.
-                sensorArray[index].rate = tmp / filterTemp;
+                sensorArray[index].rate = tmp / filterCount;
                 // Must follow the rate assignment, because RateDevSensor reads
                 // sensorArray[index].rate.
                 sensorArray[index].deviation = RateDevSensor(i);
@@ -371,20 +371,20 @@ namespace Nortadex.IQM.DllInterface
                 }
 
                 double tPower = 0;
-                for (int i = 1; i <= filterTemp; i++)
+                for (int i = 1; i <= filterCount; i++)
                 {
                     tPower += pwrFilter[i][loopNum - 1];
                 }
 
                 // Power is averaged over the same filled slots and scaled by 100. Example: a
                 // driver value of 0.42 is reported as 42.
-                outputArray[loopNum - 1].power = tPower / filterTemp * 100;
+                outputArray[loopNum - 1].power = tPower / filterCount * 100;
             }
 
-            // rdgNum walks the ring of slots 1..filterSize, and slot 0 is never used. filterTemp
+            // rdgNum walks the ring of slots 1..filterSize, and slot 0 is never used. filterCount
             // follows rdgNum upward until it reaches filterSize, so early averages divide only by
             // the slots filled so far. Example with filterSize 4: after readings 1, 2 and 3,
-            // filterTemp is 2, 3 and 4. From then on it stays at 4 while rdgNum wraps 4 to 1.
+            // filterCount is 2, 3 and 4. From then on it stays at 4 while rdgNum wraps 4 to 1.
             if (rdgNum == filterSize)
             {
                 rdgNum = 1;
@@ -392,9 +392,9 @@ namespace Nortadex.IQM.DllInterface
             else
             {
                 rdgNum++;
-                if (filterTemp < filterSize)
+                if (filterCount < filterSize)
                 {
-                    filterTemp = rdgNum;
+                    filterCount = rdgNum;
                 }
             }
         }
@@ -423,11 +423,11 @@ namespace Nortadex.IQM.DllInterface
                 for (int j = 0; j <= 3; j++)
                 {
                     tmp = 0;
-                    for (int i = 1; i <= filterTemp; i++)
+                    for (int i = 1; i <= filterCount; i++)
                     {
                         tmp += analogFilter[i][j];
                     }
-                    analogArray[j] = tmp / filterTemp;
+                    analogArray[j] = tmp / filterCount;
                 }
             }
             return ret;
@@ -643,7 +643,7 @@ namespace Nortadex.IQM.DllInterface
                         this.ClearBuff();
                     else
                     {
-                        ret = (int)Errors.ErrorReference.Readings_ZERO_THICKNESS_UNKNOWN_ERROR_ERROR;
+                        ret = (int)Errors.ErrorReference.ZERO_THICKNESS_UNKNOWN_ERROR;
                         err.OnSQMError(new SQMErrorEventArgs(ret, UnexpectedZeroThickness));
                     }
 
@@ -680,7 +680,7 @@ namespace Nortadex.IQM.DllInterface
                         this.ClearBuff();
                     else
                     {
-                        ret = (int)Errors.ErrorReference.Readings_ZERO_THICKNESS_UNKNOWN_ERROR_ERROR;
+                        ret = (int)Errors.ErrorReference.ZERO_THICKNESS_UNKNOWN_ERROR;
                         err.OnSQMError(new SQMErrorEventArgs(ret, UnexpectedZeroThickness));
                     }
                 }
@@ -1205,7 +1205,7 @@ namespace Nortadex.IQM.DllInterface
                 }
             }
             rdgNum = 1;
-            filterTemp = 1;
+            filterCount = 1;
         }
 
 
@@ -1319,7 +1319,7 @@ namespace Nortadex.IQM.DllInterface
                 }
             }
 
-            filterTemp = 1;
+            filterCount = 1;
             rdgNum = 1;
         }
 
