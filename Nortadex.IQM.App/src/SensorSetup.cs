@@ -137,7 +137,7 @@ namespace Nortadex.IQM.App {
         }
 
         void InitSensorGrid() {
-            int i,height,rowHeight;
+            int i,sensor,rowHeight;
 
             dgSensor.Rows.Clear();
             dgSensor.Rows.Add(sensors);
@@ -146,13 +146,11 @@ namespace Nortadex.IQM.App {
             // height of 22, a header of 23 and 4 sensors gives 22*4+23+2 = 113.
             dgSensor.Height = rowHeight*sensors + dgSensor.ColumnHeadersHeight + 2;
             for(i = 0;i < sensors;i++) {
-                // height holds the 1-based sensor number, used for both the row header and the db
-                // lookups.
-                height = i + 1;
-                dgSensor.Rows[i].HeaderCell.Value = "Sensor " + height;
-                dgSensor.Rows[i].Cells["Density"].Value = db.GetDensity(height);
-                dgSensor.Rows[i].Cells["Tooling"].Value = db.GetTooling(height);
-                dgSensor.Rows[i].Cells["ZFactor"].Value = db.GetZFactor(height);
+                sensor = i + 1;
+                dgSensor.Rows[i].HeaderCell.Value = "Sensor " + sensor;
+                dgSensor.Rows[i].Cells["Density"].Value = db.GetDensity(sensor);
+                dgSensor.Rows[i].Cells["Tooling"].Value = db.GetTooling(sensor);
+                dgSensor.Rows[i].Cells["ZFactor"].Value = db.GetZFactor(sensor);
             }
         }
 
