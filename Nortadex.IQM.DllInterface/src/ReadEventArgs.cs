@@ -8,7 +8,7 @@ namespace Nortadex.IQM.DllInterface
 		{	}
 
 		/// <summary>
-		/// Both arrays start with 24 null entries; the elements are not created here.
+		/// Both arrays start with 24 zeroed readings.
 		/// </summary>
 		private sensorReading[] SensorArray = new sensorReading[24];
 		

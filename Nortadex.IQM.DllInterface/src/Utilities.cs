@@ -23,7 +23,7 @@ namespace Nortadex.IQM.DllInterface
         /// </summary>
         public bool ValidateSensorNum(int sensor)
         {
-            if (((sensor) >= (0)) && ((sensor) <= (24)))
+            if (sensor >= 0 && sensor <= 24)
             {
                return true;
             }
@@ -34,7 +34,7 @@ namespace Nortadex.IQM.DllInterface
         }
         public bool ValidateOutputNum(int output)
         {
-            if (((output) >= (0)) && ((output) <= (18)))
+            if (output >= 0 && output <= 18)
             {
                 return true;
             }
